@@ -306,7 +306,7 @@ public class main : MonoBehaviour
 			}
 			else text_best_ngui.text = "Score";
 			
-			if(curScore > ranklist[9].score) isHallofFame= true;
+			if(ranklist[9] != null && curScore > ranklist[9].score) isHallofFame= true;
 			
 			distanceLand_ngui.text = curScore.ToString("N2") + "m";
 			text_score_ngui.text = curScore.ToString("N2") + "m";
@@ -1092,7 +1092,7 @@ public class main : MonoBehaviour
 					
 					string[] data = temp2[i].Split('#');
 				
-					ranklist[i] = new Rank(int.Parse(data[0]),float.Parse(data[3]),data[1], data[2]);
+					ranklist[i] = new Rank(int.Parse(data[0]),float.Parse(data[3], System.Globalization.CultureInfo.InvariantCulture),data[1], data[2]);
 				}
 				
 				setList();
@@ -1125,7 +1125,7 @@ public class main : MonoBehaviour
 		form.AddField( "country" , GameManager.userflag);
 		form.AddField( "Number" , GameManager.userNumber);
 		
-		form.AddField( "score" , score.ToString());
+		form.AddField( "score" , score.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		
 		WWW www = new WWW(url,form);
 		
@@ -1172,7 +1172,8 @@ public class main : MonoBehaviour
 			print(www.text);
 			
 			if(temp[0].Equals("-1")){
-				
+				label_start.text = "The heart is insufficient.";
+				isNoHeart = true;
 			}else if(temp[0].Equals("1")){
 				isUseHeartOK = true;
 				
@@ -1180,6 +1181,14 @@ public class main : MonoBehaviour
 				_Udid.ac._optionItems[0].freeheart = int.Parse(temp[1]);
 				_Udid.ac.save();
 			}
+		}
+		if(isUseHeartOK == false){
+			isNextStart = false;
+			isNext = false;
+			nextCount = 0;
+			hitTime = 0f;
+			startObj.SetActive(true);
+			startCntObj.SetActive(false);
 		}
 	}
 

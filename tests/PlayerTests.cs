@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +67,22 @@ public class PlayerTests : Game
 		run("touch jump", "wait 2", "touch land", "wait 4.2");
 		Assert.Equal("Score", game.text_best_ngui.text);
 		Assert.Equal("500.00", game.label_best.text);
+		Assert.True(game.endTargetObj.activeSelf);
+		Assert.False(game.endPOSTObj.activeSelf);
+	}
+
+	[Fact]
+	public void aLandingAfterAFailedRankingLoadStillScores()
+	{
+		run();
+		GameManager.Instance.isStart = true;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+		host = null;
+		run();
+		HttpClient.DefaultProxy = new WebProxy(url);
+		ski();
+		run("touch jump", "wait 2", "touch land", "wait 4.2");
+		Assert.EndsWith("m", game.text_score_ngui.text);
 		Assert.True(game.endTargetObj.activeSelf);
 		Assert.False(game.endPOSTObj.activeSelf);
 	}

@@ -84,6 +84,22 @@ public class StartTests : Game
 	}
 
 	[Fact]
+	public void aHeartTheServerCannotTakeOrRefusesLeadsBackToTheStart()
+	{
+		GameManager.Instance.isStart = true;
+		run();
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+		run("look circle", "wait 3");
+		Assert.Equal("", game.countTexts_ngui.text);
+		Assert.True(game.startObj.activeSelf);
+		HttpClient.DefaultProxy = new WebProxy(url);
+		for (int i = 0; i < 5; i++) rankData("select=useHeart", "Number=1");
+		run("wait 3");
+		Assert.Equal("The heart is insufficient.", game.label_start.text);
+		Assert.Equal("", game.countTexts_ngui.text);
+	}
+
+	[Fact]
 	public void unreachableServerFillsNothingAndLeavesTheStartGaze()
 	{
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
