@@ -37,8 +37,6 @@ public class TextShadowCopy8dir : MonoBehaviour
 			// entries.
 			dx = new float[] { space, space, 0, -space, -space, -space, 0, space };
 			dy = new float[] { 0, space, space, space, 0, -space, -space, -space };
-			
-			Vector3 orgPos = originalText.transform.localPosition;
 		
 		for (int i = 0; i < 8; ++i)
 		{
