@@ -199,7 +199,7 @@ public class main : MonoBehaviour
 	public GameObject heartObj_pay;
 	
 	private bool isNextStart = false;
-	private float isNextStartTime = 0;
+	private float nextStartTime = 0;
 	
 	private bool isfail = false;
 	
@@ -364,10 +364,10 @@ public class main : MonoBehaviour
 		float y=0;
 		float rad = 0.35f;
 		
-		float rot_rad = Random.Range(0f,360);
+		float rot_deg = Random.Range(0f,360);
 
-		x =  (rad) * Mathf.Cos( rot_rad * 3.14f/180f);
-		y =  (rad) * Mathf.Sin( rot_rad * 3.14f/180f);
+		x =  (rad) * Mathf.Cos( rot_deg * 3.14f/180f);
+		y =  (rad) * Mathf.Sin( rot_deg * 3.14f/180f);
 		
 		GameObject obj = (GameObject)Instantiate(prefab_eff_wind);
 		obj.transform.parent = targetCase.transform;
@@ -859,7 +859,7 @@ public class main : MonoBehaviour
 			}
 		}
 		
-		if(isNextStart && Time.time - isNextStartTime > 1f){
+		if(isNextStart && Time.time - nextStartTime > 1f){
 			isNextStart = false;
 			NextStart2();
 			
@@ -909,7 +909,7 @@ public class main : MonoBehaviour
 					_Udid.ac.save();
 					
 					isNextStart = true;
-					isNextStartTime = Time.time;
+					nextStartTime = Time.time;
 					
 					useHeartend();
 				}else{
@@ -984,16 +984,16 @@ public class main : MonoBehaviour
 		
 		blurUp(0.1f);
 		
-		float rot_x = Random.Range(-0.25f,0.25f);
-		float rot_y = Random.Range(-0.25f,0.25f);
+		float pos_x = Random.Range(-0.25f,0.25f);
+		float pos_y = Random.Range(-0.25f,0.25f);
 		
-		while(Mathf.Abs(obj.transform.localPosition.x - rot_x) < 0.1f &&
-			Mathf.Abs(obj.transform.localPosition.y - rot_y) < 0.1f
+		while(Mathf.Abs(obj.transform.localPosition.x - pos_x) < 0.1f &&
+			Mathf.Abs(obj.transform.localPosition.y - pos_y) < 0.1f
 			){
-			rot_x = Random.Range(-0.25f,0.25f);
-			rot_y = Random.Range(-0.25f,0.25f);
+			pos_x = Random.Range(-0.25f,0.25f);
+			pos_y = Random.Range(-0.25f,0.25f);
 		}
-		Pos = new Vector3(rot_x,rot_y,obj.transform.localPosition.z);
+		Pos = new Vector3(pos_x,pos_y,obj.transform.localPosition.z);
 		starpos.transform.localPosition = Pos;
 		
 		
