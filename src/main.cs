@@ -108,7 +108,7 @@ public class main : MonoBehaviour
 	public GameObject startCntObj;
 	
 	private float hitTime = 0;
-	private float hitTime2 = 0;
+	private float endHitTime = 0;
 	
 	private bool isHit = false;
 	
@@ -573,14 +573,14 @@ public class main : MonoBehaviour
 						
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 							
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								endRankObj.SetActive(true);
 								endReplayObj.SetActive(false);
 								endRankTargetObj.SetActive(false);
 								
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								ball_rank.fillAmount = 0;
 								
@@ -589,7 +589,7 @@ public class main : MonoBehaviour
 								
 							}
 							
-							ball_rank.fillAmount = hitTime2/1.5f;
+							ball_rank.fillAmount = endHitTime/1.5f;
 							
 							
 						}else{
@@ -602,9 +602,9 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								audiosource_eff.PlayOneShot(sound_btn);
 								
 								GameManager.Instance.storeDayTime();
@@ -612,7 +612,7 @@ public class main : MonoBehaviour
 								Application.LoadLevel("main");
 							}
 							
-							ball_replay.fillAmount = hitTime2/1.5f;
+							ball_replay.fillAmount = endHitTime/1.5f;
 							
 						}else{
 							isHit = true;
@@ -621,11 +621,11 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								isPost = true;
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								
 								audiosource_eff.PlayOneShot(sound_btn);
@@ -639,20 +639,20 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								endRankObj.SetActive(false);
 								endReplayObj.SetActive(true);
 								endRankTargetObj.SetActive(true);
 								
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								ball_back.fillAmount = 0;
 								audiosource_eff.PlayOneShot(sound_close);
 							}
 							
-							ball_back.fillAmount = hitTime2/1.5f;
+							ball_back.fillAmount = endHitTime/1.5f;
 							
 						}else{
 							isHit = true;
@@ -661,9 +661,9 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								endPOSTObj.SetActive(false);
 								endTargetObj.SetActive(true);
 								
@@ -672,7 +672,7 @@ public class main : MonoBehaviour
 								endRankTargetObj.SetActive(false);
 								
 								isPost = true;
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								ball_yes.fillAmount = 0;
 								
@@ -682,7 +682,7 @@ public class main : MonoBehaviour
 								
 							}
 							
-							ball_yes.fillAmount = hitTime2/1.5f;
+							ball_yes.fillAmount = endHitTime/1.5f;
 							
 						}else{
 							isHit = true;
@@ -691,19 +691,19 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								endPOSTObj.SetActive(false);
 								endTargetObj.SetActive(true);
 								
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								ball_no.fillAmount = 0;
 								audiosource_eff.PlayOneShot(sound_btn);
 							}
 							
-							ball_no.fillAmount = hitTime2/1.5f;
+							ball_no.fillAmount = endHitTime/1.5f;
 							
 						}else{
 							isHit = true;
@@ -712,13 +712,13 @@ public class main : MonoBehaviour
 						on_check = true;
 						if(isHit){
 							
-							hitTime2 += Time.deltaTime;
+							endHitTime += Time.deltaTime;
 
-							if(hitTime2 >= 1.5f){
+							if(endHitTime >= 1.5f){
 								
 								poston();
 
-								hitTime2 = 0f;
+								endHitTime = 0f;
 								isHit = false;
 								ball_post.fillAmount = 0;
 								
@@ -726,7 +726,7 @@ public class main : MonoBehaviour
 								
 							}
 							
-							ball_post.fillAmount = hitTime2/1.5f;
+							ball_post.fillAmount = endHitTime/1.5f;
 						}else{
 							isHit = true;
 						}
@@ -735,7 +735,7 @@ public class main : MonoBehaviour
 				
 				
 				if(on_check == false){
-					hitTime2 = 0f;
+					endHitTime = 0f;
 					isHit = false;
 					ball_rank.fillAmount = 0;
 					ball_replay.fillAmount = 0;
@@ -746,7 +746,7 @@ public class main : MonoBehaviour
 				}
 			}else{
 				
-				hitTime2 = 0f;
+				endHitTime = 0f;
 				isHit = false;
 				ball_rank.fillAmount = 0;
 				ball_replay.fillAmount = 0;
@@ -861,7 +861,7 @@ public class main : MonoBehaviour
 		
 		if(isNextStart && Time.time - nextStartTime > 1f){
 			isNextStart = false;
-			NextStart2();
+			CountdownStart();
 			
 		}
 		
@@ -920,7 +920,7 @@ public class main : MonoBehaviour
 			}
 		}
 	}
-	void NextStart2(){
+	void CountdownStart(){
 		
 		isNext = true;
 		
@@ -1087,10 +1087,10 @@ public class main : MonoBehaviour
 				setHeart();
 
 				
-				string[] temp2 = temp[13].Split('&');
+				string[] rankEntries = temp[13].Split('&');
 				for(int i=0;i<ranklist.Length;i++){
 					
-					string[] data = temp2[i].Split('#');
+					string[] data = rankEntries[i].Split('#');
 				
 					ranklist[i] = new Rank(int.Parse(data[0]),float.Parse(data[3], System.Globalization.CultureInfo.InvariantCulture),data[1], data[2]);
 				}
