@@ -1312,8 +1312,8 @@ public class main : MonoBehaviour
         }
     }
 	
-	public void BillingComplete(bool issucced, int item){
-        if (issucced)
+	public void BillingComplete(bool isSucceeded, int item){
+        if (isSucceeded)
         {
             serverPayment(3);
         }
