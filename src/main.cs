@@ -1101,9 +1101,9 @@ public class main : MonoBehaviour
 	}
 	void setList(){
 		for(int i=0;i<ranklist.Length;i++){
-			label_listname[i].text = ranklist[i].name.ToString();
+			label_listname[i].text = ranklist[i].name;
 			label_listscore[i].text = ranklist[i].score.ToString("N2");
-			sprite_listflag[i].spriteName = ranklist[i].country.ToString();
+			sprite_listflag[i].spriteName = ranklist[i].country;
 		}
 		
 		isServerConnect = true;
